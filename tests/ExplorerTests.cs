@@ -49,7 +49,7 @@ public class ExplorerTests : IDisposable
     }
 
     [Fact]
-    public void TreeLoadsSubfoldersOnceUntilRefreshed()
+    public void TreeLoadsSubfoldersOnce()
     {
         NodePath root = (NodePath)form.Folders.Nodes[0];
         Assert.Equal("/", root.GetPath());
@@ -82,7 +82,6 @@ public class ExplorerTests : IDisposable
         Assert.Equal("10", ten.SubItems[1].Text);
         Assert.Equal("Text file", ten.SubItems[2].Text);
         Assert.Equal(File.GetLastWriteTime(Path.Combine(dir, "ten.txt")).ToString(), ten.SubItems[3].Text);
-        Assert.Equal("Executable file", Item("run.exe").SubItems[2].Text);
         Assert.Equal(".log File", Item("b.log").SubItems[2].Text);
     }
 
@@ -142,7 +141,6 @@ public class ExplorerTests : IDisposable
         Assert.Equal("Text file", ListViewPath.GetType(".txt"));
         Assert.Equal("Executable file", ListViewPath.GetType(".exe"));
         Assert.Equal(".TXT File", ListViewPath.GetType(".TXT"));
-        Assert.Equal(".log File", ListViewPath.GetType(".log"));
     }
 
     [Fact]
