@@ -90,6 +90,8 @@ namespace Net98Explore
             // sort.
             if (this.IsDirectory()) { return -1; }
             FileInfo f = new FileInfo(path);
+            // A file deleted since it was listed has no size to read; it counts as empty.
+            if (!f.Exists) { return 0; }
             return f.Length;
         }
         public bool IsDirectory() { return Directory.Exists(path); }

@@ -97,6 +97,10 @@ public class ExplorerTests : IDisposable
         Assert.Equal("ten.txt", Names()[6]);
         form.SortBy(0);
         Assert.Equal(new[] { "a.rtf", "b.log", "nine.txt", "noext", "run.exe", "sub", "ten.txt" }, Names());
+        // A listed file deleted before the sort counts as empty.
+        File.Delete(Path.Combine(dir, "ten.txt"));
+        form.SortBy(1);
+        Assert.Equal(new[] { "sub", "ten.txt" }, Names().Take(2));
     }
 
     [Fact]
