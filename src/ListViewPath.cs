@@ -63,7 +63,7 @@ namespace Net98Explore
         }
 
         /// <summary>
-        /// Returns the first slot with a part that contains ext. An empty ext, for a file with no
+        /// Returns the first slot with a part equal to ext. An empty ext, for a file with no
         /// extension, matches slot 0.
         /// </summary>
         public static int FindExtensionIndex(String[] mimetable, String ext) {
@@ -71,7 +71,7 @@ namespace Net98Explore
             int t2 = 0;
             foreach (String s in mimetable) {
                 foreach (String s2 in s.Split(';')) {
-                    if (s2.Contains(ext)) { results = t2; found = true; break; } 
+                    if (s2 == ext) { results = t2; found = true; break; } 
                 }
                 if (found) { break; }
                 t2++;
