@@ -9,6 +9,11 @@ namespace Net98Explore
     public static class Program
     {
         [STAThread]
-        public static void Main() { Application.Run(new MainForm()); }
+        public static void Main() {
+            // A folder that cannot be read, or one gone since it was listed, is reported and the
+            // window stays; unhandled, Mono ends the program.
+            Application.ThreadException += (o, e) => MessageBox.Show(e.Exception.Message, "Explorer");
+            Application.Run(new MainForm());
+        }
     }
 }
