@@ -67,16 +67,16 @@ namespace Net98Explore
         /// extension, matches slot 0.
         /// </summary>
         public static int FindExtensionIndex(String[] mimetable, String ext) {
-            int results = -1; bool found = false;
-            int t2 = 0;
+            int result = -1; bool found = false;
+            int slot = 0;
             foreach (String s in mimetable) {
-                foreach (String s2 in s.Split(';')) {
-                    if (s2 == ext) { results = t2; found = true; break; } 
+                foreach (String part in s.Split(';')) {
+                    if (part == ext) { result = slot; found = true; break; } 
                 }
                 if (found) { break; }
-                t2++;
+                slot++;
             }
-            return results;
+            return result;
         }
 
         public String GetFType() {
