@@ -24,15 +24,13 @@ namespace Net98Explore
             // over the directory and extension checks.
             path = s;
 
-            String[] mimetable = GetMimeTable();
-
             if (specialicon != -1) { this.ImageIndex = this.specialicon; return; }
             // Directories always get image index 4, whatever their name.
             if (IsDirectory()) { this.ImageIndex = 4; return; }
 
             String ext = System.IO.Path.GetExtension(s).ToLower();
 
-            int i = FindExtensionIndex(mimetable, ext);
+            int i = FindExtensionIndex(GetMimeTable(), ext);
 
             // Extensions not in the table fall back to image index 0.
             if (i == -1) { this.ImageIndex = 0; return; }
